@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq.Expressions;
-using System.Management.Automation;
-using System.Management.Automation.Runspaces;
 using System.Xml.XPath;
 using System.Reflection;
 

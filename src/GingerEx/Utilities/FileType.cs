@@ -1,0 +1,9 @@
+namespace GingerEx.Utilities
+{
+    /// <summary>
+    /// The file type of a report sent by mail (SendReportDetails.ReportFileType).
+    /// </summary>
+    public enum FileType
+    {
+    }
+}
