@@ -9,7 +9,7 @@ mkdir -p /etc/mono/registry/LocalMachine/software/microsoft/windows/currentversi
 dotnet build GingerEx.slnx || exit 1
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 output=$(mktemp)
-xvfb-run -a mono "$runner" tests/GingerEx.Tests/bin/Debug/net48/GingerEx.Tests.dll | tee "$output"
+xvfb-run -a mono "$runner" tests/GingerEx.Tests/bin/Debug/net48/GingerEx.Tests.dll -noshadow | tee "$output"
 status=${PIPESTATUS[0]}
 summary=$(grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' "$output" | tr -dc '0-9,\n')
 IFS=, read -r total errors failed skipped <<< "$summary"

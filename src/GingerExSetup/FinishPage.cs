@@ -96,7 +96,7 @@ namespace GingerExSetup
                     settings.InstalledTime = DateTime.Now.ToUniversalTime();
                     InstallSettings.Save(SetupProcessInfo.InstallationPath, settings);
 
-                    System.Diagnostics.Process.Start("GingerExInstaller.exe s" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
+                    System.Diagnostics.Process.Start("GingerExInstaller.exe", "s" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
                 }
                 ScheduleTaskUtil.InitializeGETasks(SetupProcessInfo.InstallationPath);
                 this.BeginInvoke(setMessage, SetupConstants.SetupCompletedMessage);
@@ -173,7 +173,9 @@ namespace GingerExSetup
                 //unregister registry
                 InstallerRegistry.UnregisterComponent(SetupConstants.GingerExForOffice365);
 
-                System.Diagnostics.Process.Start("GingerExInstaller.exe u" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
+                RemoveScheduleDetails(installationPath);
+
+                System.Diagnostics.Process.Start("GingerExInstaller.exe", "u" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
 
                 this.BeginInvoke(setMessage, SetupConstants.SetupCompletedMessage);
                 this.BeginInvoke(setMessage, "UnInstallation Ginger Excel Completed Successfully.");
@@ -318,9 +320,9 @@ namespace GingerExSetup
                 try
                 {
                     TaskScheduler.ScheduledTasks schedule = new TaskScheduler.ScheduledTasks();
-                    // The task name is "GE_" followed by the enum member name; deleting a task
-                    // that does not exist throws, and that is expected here.
-                    schedule.DeleteTask("GE_" + GETask.DataSync.ToString());
+                    // The task name is the one ScheduleTaskUtil creates; deleting a task that does
+                    // not exist throws, and that is expected here.
+                    schedule.DeleteTask(Constants.ELREVAN_GingerEx_Task_ + GETask.DataSync.ToString());
                 }
                 catch (Exception ex)
                 {

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using ElreVan.Utilities;
 using System.Diagnostics;
 using System.Reflection;
-using System.Management.Automation;
-using System.Management.Automation.Runspaces;
 using System.IO;
 using System.Linq;
 

@@ -210,7 +210,7 @@ namespace GingerEx.Tests
         {
             Tracer.InitializeTracer();
             string path = Tracer.GetLogPath();
-            Assert.Equal("Tests.log", Path.GetFileName(path));
+            Assert.Equal("GingerExSetup.log", Path.GetFileName(path));
             Tracer.LogEntrace("a", 2);
             Tracer.Log("visible", 1);
             Tracer.SetLogLevel(Level.Error);

@@ -1,6 +1,6 @@
 namespace GingerExSetup
 {
-    partial class Form1
+    partial class SetupForm
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -17,7 +17,8 @@ namespace GingerExSetup
         {
             this.components = new System.ComponentModel.Container();
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Text = "Form1";
+            this.ClientSize = new System.Drawing.Size(520, 256);
+            this.Text = "GingerEx Setup";
         }
     }
 }
