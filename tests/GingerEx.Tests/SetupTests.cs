@@ -57,6 +57,10 @@ namespace GingerEx.Tests
                 for (int i = 0; i < 600 && !setup.HasExited && Regex.Matches(text, @"SetProgressMessage\(System.String\)Exiting").Count < messages; i++)
                 {
                     Thread.Sleep(100);
+                    if (!File.Exists(log))
+                    {
+                        continue;
+                    }
                     using (FileStream stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         stream.Position = start;
@@ -73,22 +77,26 @@ namespace GingerEx.Tests
         }
 
         /// <summary>
-        /// The last argument the installer was started with, waiting a while for the one expected.
+        /// The last line a stand-in recorded, waiting a while for one that starts as expected.
         /// </summary>
-        private static string InstallerArgument(string expected = null)
+        private static string LastLine(string log, string expectedStart = null)
         {
-            string log = Path.Combine(SetupFolder, "GingerExInstaller.log");
             string last = string.Empty;
             for (int i = 0; i < 50; i++)
             {
-                last = File.Exists(log) ? File.ReadAllLines(log).Last() : string.Empty;
-                if (expected == null || last == expected)
+                last = File.Exists(log) ? File.ReadAllLines(log).LastOrDefault() ?? string.Empty : string.Empty;
+                if (expectedStart == null || last.StartsWith(expectedStart))
                 {
                     break;
                 }
                 Thread.Sleep(100);
             }
             return last;
+        }
+
+        private static string InstallerArgument(string expected = null)
+        {
+            return LastLine(Path.Combine(SetupFolder, "GingerExInstaller.log"), expected);
         }
 
         [Fact]
@@ -166,6 +174,20 @@ namespace GingerEx.Tests
             Assert.False(Directory.Exists(ProductKey));
             Assert.Null(new ScheduledTasks().OpenTask(LibraryTests.TaskName));
             Assert.Equal("u" + Version, InstallerArgument("u" + Version));
+        }
+
+        [Fact]
+        public void Macro2VbaCopiesTheConverterAndStartsItFromTheCopy()
+        {
+            RunSetup(0, LibraryTests.NewFolder(), "Macro2VBA");
+
+            string libFolder = Path.Combine(home, "GingerOffice365Lib");
+            foreach (string file in new[] { "GingerOffice365Lib.dll", "Microsoft.ApplicationInsights.dll", "GingerTemplateMaker.dll" })
+            {
+                Assert.Equal(File.ReadAllBytes(Path.Combine(SetupFolder, file)), File.ReadAllBytes(Path.Combine(libFolder, file)));
+            }
+            string started = Path.Combine(libFolder, "GingerOffice365Lib.dll") + " Gingerfolder = " + SetupFolder + " ";
+            Assert.StartsWith(started, LastLine(Path.Combine(libFolder, "GingerOffice365Lib.log"), started));
         }
     }
 }
