@@ -1,5 +1,6 @@
 // Stand-in for a task of the Windows Task Scheduler service (see ScheduledTasks.cs): Save writes
 // the task's file, one "name=value" line per setting and one "Trigger=" line per trigger.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -60,6 +61,11 @@ namespace TaskScheduler
 
         public DailyTrigger(short hour, short minutes, short daysInterval, uint intervalMinutes)
         {
+            // The service takes a start time of day only.
+            if (hour < 0 || hour > 23 || minutes < 0 || minutes > 59)
+            {
+                throw new ArgumentOutOfRangeException(nameof(hour), hour + ":" + minutes + " is not a time of day.");
+            }
             this.hour = hour;
             this.minutes = minutes;
             this.daysInterval = daysInterval;

@@ -124,6 +124,8 @@ namespace GingerEx.Tests
             Assert.NotNull(new ScheduledTasks().OpenTask(TaskName));
             ScheduleTaskUtil.UpdateScheduleInterval(3);
             Assert.Equal(180u, Assert.Single(new ScheduledTasks().OpenTask(TaskName).Triggers).IntervalMinutes);
+            ScheduleTaskUtil.UpdateScheduleInterval(24);
+            Assert.Equal(24, ScheduleTaskUtil.GetScheduleInterval());
 
             new ScheduledTasks().DeleteTask(TaskName);
             Assert.Throws<FileNotFoundException>(() => new ScheduledTasks().DeleteTask(TaskName));

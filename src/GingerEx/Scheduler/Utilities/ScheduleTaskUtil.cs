@@ -56,9 +56,8 @@ namespace GingerEx.Scheduler.Utilities
             }
             if (task != null)
             {
-                // Takes only the hours component of the trigger's minutes. For example, 720
-                // minutes gives 12.
-                interval = new TimeSpan(0, (int)task.Triggers[0].IntervalMinutes, 0).Hours;
+                // Converts the trigger's minutes to whole hours. For example, 720 minutes gives 12.
+                interval = (int)new TimeSpan(0, (int)task.Triggers[0].IntervalMinutes, 0).TotalHours;
                 task.Close();
             }
 
@@ -102,7 +101,8 @@ namespace GingerEx.Scheduler.Utilities
             // Converts hours to minutes. For example, 12 hours gives 720.
             uint interval = (uint)new TimeSpan(intervalHrs, 0, 0).TotalMinutes;
             task.SetAccountInformation(string.Empty, (string)null);
-            task.Triggers.Add(new DailyTrigger((short)intervalHrs
+            // Starts daily at 00:01 and repeats every interval.
+            task.Triggers.Add(new DailyTrigger(0
                      , 1
                      , 1
                      , interval
