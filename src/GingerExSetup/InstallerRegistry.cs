@@ -15,16 +15,18 @@ namespace GingerExSetup
             Tracer.LogEntrace(productName, installLocation, uninstallString, DisplayVersion);
             try
             {
-                RegistryKey installerKey = GetHomeKey();
-                RegistryKey prdKey = installerKey.OpenSubKey(productName);
-                if (prdKey != null)
+                using (RegistryKey installerKey = GetHomeKey())
                 {
-                    // DeleteSubKey fails if the product key has child keys; only the flat values
-                    // written below are expected under it.
-                    installerKey.DeleteSubKey(productName);
+                    using (RegistryKey prdKey = installerKey.OpenSubKey(productName))
+                    if (prdKey != null)
+                    {
+                        // DeleteSubKey fails if the product key has child keys; only the flat values
+                        // written below are expected under it.
+                        installerKey.DeleteSubKey(productName);
+                    }
+                    using (RegistryKey prdKey = installerKey.CreateSubKey(productName))
+                    CreateInstallerEntries(prdKey, productName, installLocation, displayicon, uninstallString, DisplayVersion);
                 }
-                prdKey = installerKey.CreateSubKey(productName);
-                CreateInstallerEntries(prdKey, productName, installLocation, displayicon, uninstallString, DisplayVersion);
             }
             catch (Exception ex)
             {
@@ -53,8 +55,8 @@ namespace GingerExSetup
         public static void UnregisterComponent(string productName)
         {
             Tracer.LogEntrace(productName);
-            RegistryKey installerKey = GetHomeKey();
-            RegistryKey prdKey = installerKey.OpenSubKey(productName);
+            using (RegistryKey installerKey = GetHomeKey())
+            using (RegistryKey prdKey = installerKey.OpenSubKey(productName))
             if (prdKey != null)
             {
                 installerKey.DeleteSubKey(productName);
@@ -66,8 +68,8 @@ namespace GingerExSetup
         {
             Tracer.LogEntrace(productName);
             bool success = false;
-            RegistryKey installerKey = GetHomeKey();
-            RegistryKey prdKey = installerKey.OpenSubKey(productName);
+            using (RegistryKey installerKey = GetHomeKey())
+            using (RegistryKey prdKey = installerKey.OpenSubKey(productName))
             if (prdKey != null)
             {
                 success = true;
@@ -80,8 +82,8 @@ namespace GingerExSetup
         {
             Tracer.LogEntrace(productName);
             string location = string.Empty ;
-            RegistryKey installerKey = GetHomeKey();
-            RegistryKey prdKey = installerKey.OpenSubKey(productName);
+            using (RegistryKey installerKey = GetHomeKey())
+            using (RegistryKey prdKey = installerKey.OpenSubKey(productName))
             if (prdKey != null)
             {
                 // Throws if the key exists without an InstallLocation value; an empty string is
