@@ -290,14 +290,21 @@ namespace GingerExSetup
                     {
                         // Only processes whose executable lies under the given path are killed,
                         // which leaves copies installed elsewhere running. MainModule can throw
-                        // for processes this one cannot access, and that skips the remaining
-                        // checks.
-                        if (proess.MainModule.FileName.StartsWith(path))
+                        // for processes this one cannot access; that is logged and the remaining
+                        // processes are still checked.
+                        try
                         {
-                            proess.Kill();
-                            // Waits after each kill so the process can release its file handles
-                            // before they are deleted or overwritten.
-                            System.Threading.Thread.Sleep(1000);
+                            if (proess.MainModule.FileName.StartsWith(path))
+                            {
+                                proess.Kill();
+                                // Waits after each kill so the process can release its file handles
+                                // before they are deleted or overwritten.
+                                System.Threading.Thread.Sleep(1000);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            Tracer.LogException(ex);
                         }
                     }
 

@@ -93,9 +93,10 @@ namespace ElreVan.Utilities
         public static void SaveFileFromObject(object instance, string filePath)
         {
             XmlSerializer xs = new XmlSerializer(instance.GetType());
-            StreamWriter streamWriter = new StreamWriter(filePath);
-            xs.Serialize(streamWriter, instance);
-            streamWriter.Close();
+            using (StreamWriter streamWriter = new StreamWriter(filePath))
+            {
+                xs.Serialize(streamWriter, instance);
+            }
         }
     }
 }
