@@ -25,7 +25,9 @@ namespace GingerExSetup
                         installerKey.DeleteSubKey(productName);
                     }
                     using (RegistryKey prdKey = installerKey.CreateSubKey(productName))
-                    CreateInstallerEntries(prdKey, productName, installLocation, displayicon, uninstallString, DisplayVersion);
+                    {
+                        CreateInstallerEntries(prdKey, productName, installLocation, displayicon, uninstallString, DisplayVersion);
+                    }
                 }
             }
             catch (Exception ex)
