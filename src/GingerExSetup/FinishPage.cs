@@ -111,7 +111,7 @@ namespace GingerExSetup
                     // ignored on purpose.
                     this.BeginInvoke(setMessage, ex.Message + " Stacktrace:" + ex.StackTrace);
                 }
-                catch (Exception e1)
+                catch (Exception)
                 {
                     //expected fail
                 }
@@ -145,10 +145,10 @@ namespace GingerExSetup
 
                 try
                 {
-                    string jiJShortcutPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Programs), SetupConstants.elrevanPath);
-                    if (Directory.Exists(jiJShortcutPath))
+                    string shortcutFolderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Programs), SetupConstants.elrevanPath);
+                    if (Directory.Exists(shortcutFolderPath))
                     {
-                        Directory.Delete(jiJShortcutPath, true);
+                        Directory.Delete(shortcutFolderPath, true);
                     }
                 }
                 catch (Exception ex)
@@ -187,7 +187,7 @@ namespace GingerExSetup
                 {
                     this.BeginInvoke(setMessage, ex.Message + " Stacktrace:" + ex.StackTrace);
                 }
-                catch (Exception e1)
+                catch (Exception)
                 {
                     //expected fail
                 }
@@ -208,25 +208,25 @@ namespace GingerExSetup
         {
             Tracer.LogEntrace();
 
-            string startMenuerPath = Environment.GetFolderPath(Environment.SpecialFolder.Programs);
+            string startMenuPath = Environment.GetFolderPath(Environment.SpecialFolder.Programs);
             string installationPath = SetupProcessInfo.InstallationPath;
-            if (Directory.Exists(startMenuerPath))
+            if (Directory.Exists(startMenuPath))
             {
-                string jiJShortcutPath = Path.Combine(startMenuerPath, SetupConstants.elrevanPath);
-                if (!Directory.Exists(jiJShortcutPath))
+                string shortcutFolderPath = Path.Combine(startMenuPath, SetupConstants.elrevanPath);
+                if (!Directory.Exists(shortcutFolderPath))
                 {
-                    Directory.CreateDirectory(jiJShortcutPath);
+                    Directory.CreateDirectory(shortcutFolderPath);
                 }
 
                 //GingerExcel Shortcut Icon
                 WshShellClass shell = new WshShellClass();
-                IWshShortcut shortcut = (IWshShortcut)shell.CreateShortcut(Path.Combine(jiJShortcutPath, SetupConstants.GingerExShortcut));
+                IWshShortcut shortcut = (IWshShortcut)shell.CreateShortcut(Path.Combine(shortcutFolderPath, SetupConstants.GingerExShortcut));
                 shortcut.TargetPath = Path.Combine(installationPath, SetupConstants.GingerExExe);
                 shortcut.IconLocation= Path.Combine(installationPath, SetupConstants.GingerExIcon);
                 shortcut.Save();
 
                 //UninstallShortcut Icon
-                IWshShortcut unInstallShortcut = (IWshShortcut)shell.CreateShortcut(Path.Combine(jiJShortcutPath, SetupConstants.UnInstallShortcut));
+                IWshShortcut unInstallShortcut = (IWshShortcut)shell.CreateShortcut(Path.Combine(shortcutFolderPath, SetupConstants.UnInstallShortcut));
                 unInstallShortcut.TargetPath = Path.Combine(installationPath, SetupConstants.GingerExSetupExe);
                 unInstallShortcut.Arguments = SetupConstants.UnInstallArg;
                 unInstallShortcut.IconLocation = Path.Combine(installationPath, SetupConstants.UnInstallIcon);
@@ -286,7 +286,7 @@ namespace GingerExSetup
                 foreach (string exeName in exeNames)
                 {
                     processCollection = Process.GetProcessesByName(exeName);
-                    foreach (Process proess in processCollection)
+                    foreach (Process process in processCollection)
                     {
                         // Only processes whose executable lies under the given path are killed,
                         // which leaves copies installed elsewhere running. MainModule can throw
@@ -294,9 +294,9 @@ namespace GingerExSetup
                         // processes are still checked.
                         try
                         {
-                            if (proess.MainModule.FileName.StartsWith(path))
+                            if (process.MainModule.FileName.StartsWith(path))
                             {
-                                proess.Kill();
+                                process.Kill();
                                 // Waits after each kill so the process can release its file handles
                                 // before they are deleted or overwritten.
                                 System.Threading.Thread.Sleep(1000);
