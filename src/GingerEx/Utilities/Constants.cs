@@ -4,8 +4,7 @@ namespace GingerEx.Utilities
     {
         #region Datetime Macros
         /// <summary>
-        /// Last24Hours and Yesterday equal keys in InputMacro.MacroDisplayNames, so changing the
-        /// text here breaks that lookup.
+        /// Last24Hours and Yesterday are also keys of InputMacro.MacroDisplayNames.
         /// </summary>
         public const string Last24Hours = "Last 24 Hours";
         public const string Yesterday = "Yesterday";

@@ -59,9 +59,9 @@ namespace GingerEx.Utilities
                 {
                     // Keys are display names and values are tokens. Two display names map to the
                     // same fromTime token.
-                    _macroDisplayNames.Add("Last 24 Hours", InputMacro.fromTime);
-                    _macroDisplayNames.Add("Yesterday", InputMacro.fromTime);
-                    _macroDisplayNames.Add("Top N", Constants.Top_N);
+                    _macroDisplayNames.Add(Constants.Last24Hours, InputMacro.fromTime);
+                    _macroDisplayNames.Add(Constants.Yesterday, InputMacro.fromTime);
+                    _macroDisplayNames.Add(Constants.Top_N, Constants.Top_N);
                 }
                 return _macroDisplayNames;
             }

@@ -114,8 +114,7 @@ namespace GingerEx.Scheduler.Utilities
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetTaskName(GETask task)
         {
-            // Builds the same prefix as Constants.ELREVAN_GingerEx_Task_.
-            return "ELREVAN_GingerEx_Task_" + task.ToString();
+            return Constants.ELREVAN_GingerEx_Task_ + task.ToString();
         }
     }
 }
