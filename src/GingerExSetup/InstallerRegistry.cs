@@ -102,8 +102,7 @@ namespace GingerExSetup
                 string targetInstallerPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
             // Opens the machine-wide Uninstall key writable, so every caller needs administrator
             // rights; the result can be null if the key cannot be opened.
-            RegistryKey installerKey = Registry.LocalMachine.OpenSubKey(targetInstallerPath, true);
-            return installerKey;
+            return Registry.LocalMachine.OpenSubKey(targetInstallerPath, true);
         }
     }
 }

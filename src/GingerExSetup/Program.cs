@@ -32,7 +32,7 @@ namespace GingerExSetup
                 SetupProcessInfo.Mode = SetupMode.UnInstall;
                 Application.Run(setupForm);
             }
-            else if (arg.Count()>0 && arg[0].ToString().Equals("Macro2VBA", StringComparison.OrdinalIgnoreCase))
+            else if (arg.Count()>0 && arg[0].Equals("Macro2VBA", StringComparison.OrdinalIgnoreCase))
             {
                 string GingerExLibFolder = Path.Combine(Environment.ExpandEnvironmentVariables("%LOCALAPPDATA%"), "GingerOffice365Lib");
 
@@ -50,12 +50,10 @@ namespace GingerExSetup
                 File.Copy(  Path.Combine( StartDir , "GingerOffice365Lib.dll") , Path.Combine(GingerExLibFolder, "GingerOffice365Lib.dll") ,true);
                 File.Copy(Path.Combine(StartDir, "Microsoft.ApplicationInsights.dll"), Path.Combine(GingerExLibFolder, "Microsoft.ApplicationInsights.dll"), true);
                 File.Copy(Path.Combine(StartDir, "GingerTemplateMaker.dll"), Path.Combine(GingerExLibFolder, "GingerTemplateMaker.dll"), true);
-                string gingerFolder = StartDir;
-                
 
                 // The converter is started from the copy in the local data folder, not from the
                 // setup folder, and is given the setup folder as an argument.
-                Process.Start(Path.Combine(GingerExLibFolder, "GingerOffice365Lib.dll"), " Gingerfolder = " + gingerFolder + " Folderpath="+ @"c:\Automation\MacroConvertorFolder");
+                Process.Start(Path.Combine(GingerExLibFolder, "GingerOffice365Lib.dll"), " Gingerfolder = " + StartDir + " Folderpath="+ @"c:\Automation\MacroConvertorFolder");
             }
             else
             {

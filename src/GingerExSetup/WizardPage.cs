@@ -80,8 +80,7 @@ namespace GingerExSetup
 
         public int Add(Control value)
         {
-            int index = List.Add(value);
-            return index;
+            return List.Add(value);
         }
 
         public void AddRange(Control[] pages)

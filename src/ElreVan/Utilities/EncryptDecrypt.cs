@@ -24,8 +24,7 @@ namespace ElreVan.Utilities
             aesAlg.CreateEncryptor(), CryptoStreamMode.Write);
             cs.Write(clearData, 0, clearData.Length);
             cs.Close();
-            byte[] encryptedData = encryptedStream.ToArray();
-            return encryptedData;
+            return encryptedStream.ToArray();
         }
         /// <summary>
         /// encrpyt string with Password 
@@ -51,16 +50,15 @@ namespace ElreVan.Utilities
         [MethodImpl(MethodImplOptions.NoInlining)]
         public byte[] Decrypt(byte[] cipherData, byte[] Key, byte[] IV)
         {
-            MemoryStream encryptedStream = new MemoryStream();
+            MemoryStream decryptedStream = new MemoryStream();
             AesCryptoServiceProvider aesAlg = new AesCryptoServiceProvider();
             aesAlg.Key = Key;
             aesAlg.IV = IV;
-            CryptoStream cs = new CryptoStream(encryptedStream,
+            CryptoStream cs = new CryptoStream(decryptedStream,
              aesAlg.CreateDecryptor(), CryptoStreamMode.Write);
             cs.Write(cipherData, 0, cipherData.Length);
             cs.Close();
-            byte[] decryptedData = encryptedStream.ToArray();
-            return decryptedData;
+            return decryptedStream.ToArray();
         }
 
         /// <summary>

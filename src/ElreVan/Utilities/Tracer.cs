@@ -33,8 +33,7 @@ namespace ElreVan.Utilities
         public static string GetLogPath()
         {
             var appender = ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository()).Root.Appenders.OfType<log4net.Appender.FileAppender>().FirstOrDefault();
-            string appenderfile = appender != null ? appender.File : String.Empty;
-            return appenderfile;
+            return appender != null ? appender.File : String.Empty;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
